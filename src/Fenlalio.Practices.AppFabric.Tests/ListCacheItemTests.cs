@@ -1,4 +1,6 @@
 using System.Collections;
+using System.Management.Automation;
+using System.Management.Automation.Runspaces;
 using NUnit.Framework;
 using Fenlalio.CommonLibrary.AppFabric;
 
@@ -44,6 +46,23 @@ namespace Fenlalio.Practices.AppFabric.Tests
                                      "\t-TestKey2",
                                  };
             InvokeAndAssert(cmd, expectedResult);
+        }
+
+        /// <summary>
+        /// Run as PowerShell runs it, the command is refused when a mandatory parameter is left out.
+        /// </summary>
+        [Test]
+        public void Execute_MissingCacheServerPort_IsRefused()
+        {
+            var sessionState = InitialSessionState.Create();
+            sessionState.Commands.Add(new SessionStateCmdletEntry("Get-CacheItems", typeof(ListCacheItems), null));
+            using (var powerShell = PowerShell.Create(sessionState))
+            {
+                powerShell.AddCommand("Get-CacheItems")
+                          .AddParameter("CacheName", _cacheName)
+                          .AddParameter("CacheServerHost", _cacheServerHost);
+                Assert.Throws<ParameterBindingException>(() => powerShell.Invoke());
+            }
         }
 
         private ListCacheItems CreateValidCmdlet()
