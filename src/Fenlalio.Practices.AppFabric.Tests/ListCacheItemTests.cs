@@ -67,13 +67,12 @@ namespace Fenlalio.Practices.AppFabric.Tests
 
         private ListCacheItems CreateValidCmdlet()
         {
-            var cmd = new ListCacheItems
-                          {
-                              CacheName = _cacheName,
-                              CacheServerHost = _cacheServerHost,
-                              CacheServerPort = _cacheServerPort
-                          };
-            return cmd;
+            return new ListCacheItems
+                       {
+                           CacheName = _cacheName,
+                           CacheServerHost = _cacheServerHost,
+                           CacheServerPort = _cacheServerPort
+                       };
         }
 
         private static void InvokeAndAssert(ListCacheItems cmd, string[] expectedResult)
