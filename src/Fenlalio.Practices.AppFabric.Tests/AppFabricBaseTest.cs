@@ -63,8 +63,7 @@ namespace Fenlalio.Practices.AppFabric.Tests
             var debug = Convert.ToBoolean(ConfigurationManager.AppSettings["Debug"]);
             if (debug)
             {
-                var regions = _cache.GetSystemRegions();
-                foreach (string region in regions)
+                foreach (string region in _cache.GetSystemRegions())
                 {
                     foreach (var item in _cache.GetObjectsInRegion(region))
                     {
